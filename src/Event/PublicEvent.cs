@@ -1,0 +1,11 @@
+namespace AlriLin.Event
+{
+	public abstract class PublicEvent<T1, T2>
+	{
+		protected void Loging(string callerTitle, ValueEvent<T1, T2> valueEvent, int stackNumber = 3)
+		{
+
+		}
+		protected static readonly SimpleEventBus Bus = new SimpleEventBus();
+	}
+}

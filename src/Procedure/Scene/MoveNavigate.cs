@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using AlriLin.Hook;
+using UniRx;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+namespace AlriLin.Procedure.Scene
+{
+    public class MoveNavigate
+    {
+        readonly NavigationProperties _properties;
+        public MoveNavigate(NavigationProperties properties)
+        {
+            _properties = properties;
+        }
+        public IObservable<Unit> NavigateAsyncAsObservable(Enum afterScene, object argument, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            return Observable.Create<Unit>(observer =>
+            {
+                var memory = CurrentBuildName();
+                String changedScene = "";
+
+                var state = new NavigationArgument(memory, changedScene, argument);
+                NavigationHooker.NavigationArgumentReplaceAsyncEventBus.PublishAsyncAsObservable(state);
+                var collection = Object.FindObjectsOfType<SceneLifecycle>();
+                var tasks = collection.Select(sceneLifecycle => sceneLifecycle.BeforeSceneTransitionAsObservable()).ToArray();
+                var sceneNameDisposable =
+                    _properties.NavigationArgumentBuildSceneProperty.AsObservable.Subscribe(navigationArgument => state = navigationArgument);
+                var sceneLoadDisposable = RegitSceneLoad(changedScene, mode);
+
+                var disposable =
+                    Observable
+                        .WhenAll(tasks)
+                        .SelectMany(_ => _properties.SceneLoadingSequence.ExecuteAsObservable(state, __ => state))
+                        .SelectMany(_ => _properties.InitializeSequence.ExecuteAsObservable(state, __ => state))
+                        .Subscribe(_ =>
+                        {
+                            _properties.NavigatedProperty.Observer().OnNext(state);
+                            observer.OnNext(Unit.Default);
+                            observer.OnCompleted();
+                        });
+
+                return new CompositeDisposable(disposable, sceneLoadDisposable, sceneNameDisposable);
+            });
+        }
+        static IObservable<Unit> SceneLoadAsObservable(string buildScene, LoadSceneMode mode)
+        {
+            return SceneManager.LoadSceneAsync(buildScene, mode).AsObservable().AsUnitObservable();
+        }
+        IDisposable RegitSceneLoad(string buildScene, LoadSceneMode mode)
+        {
+            return _properties.SceneLoadingSequence.Do
+                .Recieve(_ =>
+                    SceneLoadAsObservable(buildScene, mode));
+        }
+        string CurrentBuildName()
+        {
+            var currentScene = SceneManager.GetActiveScene();
+            return currentScene.name;
+        }
+    }
+}

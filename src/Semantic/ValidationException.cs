@@ -1,0 +1,8 @@
+namespace AlriLin.Semantic
+{
+    using System;
+
+    public class ValidationException : Exception
+    { 
+    }
+}

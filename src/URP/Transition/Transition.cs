@@ -1,0 +1,25 @@
+using AlriLin.DI;
+
+using AlriLin.Utilities.Extends;
+
+using UnityEngine;
+
+namespace AlriLin.URP.Transition
+{
+    public class Transition : BaseManager
+    {
+        public Transition()
+        {
+        }
+
+        /// <summary>
+        /// The loaded Transitioner is parented under this manager, so it is destroyed with it.
+        /// </summary>
+        public Transitioner Open(string prefabPath)
+        {
+            var obj = gameObject.ResourceLoad<Transitioner>(prefabPath);
+            obj.transform.SetParent(gameObject.transform);
+            return obj;
+        }
+    }
+}

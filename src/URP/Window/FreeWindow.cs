@@ -1,0 +1,14 @@
+namespace AlriLin.URP.Window
+{
+	/// <summary>
+	/// Window reporting type Free. It adds nothing else to the base.
+	/// </summary>
+	public class FreeWindow : WindowPresenterBase
+	{
+		public FreeWindow()
+		{
+		}
+
+		public override WindowType Type => WindowType.Free;
+	}
+}

@@ -1,0 +1,14 @@
+namespace AlriLin.URP.Window
+{
+    /// <summary>
+    /// Window reporting type Modeless. It adds nothing else to the base.
+    /// </summary>
+    public class ModelessWindow : WindowPresenterBase
+    {
+        public ModelessWindow()
+        {
+        }
+
+        public override WindowType Type => WindowType.Modeless;
+    }
+}

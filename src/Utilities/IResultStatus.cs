@@ -1,0 +1,8 @@
+namespace AlriLin.Utilities {
+	public interface IResultStatus {
+
+		ResultStatus.Status GetStatus();
+
+		object Owner { get; }
+	}
+}
