@@ -21,11 +21,12 @@ namespace AlriLin.Hook
         }
         public static void Create(string name, Procedure.Tfsm.Tfsm tfsm)
         {
-
+            if (!_isInitialized) Initialize();
+            List.Add(new Tuple<Procedure.Tfsm.Tfsm, string>(tfsm, name));
         }
         public static void Remove(Procedure.Tfsm.Tfsm tfsm)
         {
-
+            List.RemoveAll(tuple => tuple.Item1 == tfsm);
         }
         public static List<Tuple<Procedure.Tfsm.Tfsm, string>> List = new List<Tuple<Procedure.Tfsm.Tfsm, string>>();
     }

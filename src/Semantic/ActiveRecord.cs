@@ -27,6 +27,14 @@ namespace AlriLin.Semantic
             var isSuccess = SaveValidations.All(validation => validation.Valid(this));
             return Observable.Create<Unit>(observer =>
             {
+                ActiveRecordHooker.SaveStart.Observer().OnNext(Unit.Default);
+                if (!isSuccess)
+                {
+                    ActiveRecordHooker.SaveEnd.Observer().OnNext(Unit.Default);
+                    observer.OnError(new ValidationException());
+                    return Disposable.Empty;
+                }
+
                 return Saving(binaryWriter =>
                 {
                     Serializing(binaryWriter);
@@ -48,6 +56,14 @@ namespace AlriLin.Semantic
             var isSuccess = LoadValidations.All(validation => validation.Valid(this));
             return Observable.Create<Unit>(observer =>
             {
+                ActiveRecordHooker.LoadStart.Observer().OnNext(Unit.Default);
+                if (!isSuccess)
+                {
+                    ActiveRecordHooker.LoadEnd.Observer().OnNext(Unit.Default);
+                    observer.OnError(new ValidationException());
+                    return Disposable.Empty;
+                }
+
                 return Loading(binaryWriter =>
                 {
                     Deserializing(binaryWriter);

@@ -21,14 +21,15 @@ namespace AlriLin.Procedure.EventWatcher
         {
             return Observable.Create<Unit>(observer =>
             {
-                _watchDisposable = _bus.Recieve(unit =>
-                {
-                    Finish();
-                    observer.OnNext(unit);
-                    observer.OnCompleted();
-                    return Observable.Empty<Unit>();
-                });
                 _stateProperty.Value = StateEnum.Watching;
+                _watchDisposable = _bus.PublishAsyncAsObservable(Unit.Default)
+                    .DoOnCompleted(() =>
+                    {
+                        Finish();
+                        observer.OnNext(Unit.Default);
+                        observer.OnCompleted();
+                    })
+                    .Subscribe();
                 return _watchDisposable;
             });
         }
@@ -61,7 +62,7 @@ namespace AlriLin.Procedure.EventWatcher
         {
             _stateProperty.Value = StateEnum.Finished;
             _finishProperty.Observer().OnNext(Unit.Default);
-            _watchDisposable.Dispose();
+            _watchDisposable?.Dispose();
         }
 
         public void Dispose()

@@ -19,7 +19,7 @@ namespace AlriLin.Procedure.Scene
             return Observable.Create<Unit>(observer =>
             {
                 var memory = CurrentBuildName();
-                String changedScene = "";
+                String changedScene = afterScene.ToString();
 
                 var state = new NavigationArgument(memory, changedScene, argument);
                 NavigationHooker.NavigationArgumentReplaceAsyncEventBus.PublishAsyncAsObservable(state);

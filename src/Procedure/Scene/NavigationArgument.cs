@@ -28,6 +28,7 @@ namespace AlriLin.Procedure.Scene
         public static string LatestScene => LatestSceneName;
         public string BeforeScene { get; }
         public string AfterScene { get; }
+        public bool IsLoadingSequence { get; set; }
         public object ReplaceArgument(object obj) => LatestObject = _argument = obj;
 
     }

@@ -11,5 +11,6 @@ namespace AlriLin.Procedure.Scene
         
         public readonly SubjectProperty<INavigationArgument> NavigateBeforeProperty = new SubjectProperty<INavigationArgument>();
         public readonly SubjectProperty<INavigationArgument> NavigateAfterProperty = new SubjectProperty<INavigationArgument>();
+        public readonly SubjectProperty<NavigationArgument> NavigationArgumentBuildSceneProperty = new SubjectProperty<NavigationArgument>();
     }
 }

@@ -1,5 +1,6 @@
 namespace AlriLin.Procedure.Scene
 {
+    using System;
     using UniRx;
     using UnityEngine.SceneManagement;
 
@@ -16,11 +17,8 @@ namespace AlriLin.Procedure.Scene
         {
             return Observable.Create<Unit>(observer =>
             {
-                var state = new NavigationArgument
+                var state = new NavigationArgument(isAnonymousBefore ? string.Empty : CurrentBuildName(), CurrentBuildName(), argument)
                 {
-                    Before = isAnonymousBefore ? string.Empty : CurrentBuildName(),
-                    After = CurrentBuildName(),
-                    Arguments = argument,
                     IsLoadingSequence = isLoadingSequenceEnable
                 };
 

@@ -1,5 +1,4 @@
 using System;
-using AlriLin.Utilities.DynamicText;
 using UnityEngine;
 using UnityEngine.UI;
 

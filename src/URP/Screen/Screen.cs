@@ -33,7 +33,7 @@ namespace AlriLin.URP.Screen
         public Text Body => _bodyText;
 
         public GameObject GameObject => gameObject;
-        public System.IObservable<Unit> CloseAsObservable => CloseAsObservable();
+        public System.IObservable<Unit> CloseAsObservable => base.CloseAsObservable();
 
         private void OnDestroy()
         {

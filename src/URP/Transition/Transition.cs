@@ -15,9 +15,9 @@ namespace AlriLin.URP.Transition
         /// <summary>
         /// The loaded Transitioner is parented under this manager, so it is destroyed with it.
         /// </summary>
-        public Transitioner Open(string prefabPath)
+        public TransitionerUi Open(string prefabPath)
         {
-            var obj = gameObject.ResourceLoad<Transitioner>(prefabPath);
+            var obj = gameObject.ResourceLoad<TransitionerUi>(prefabPath);
             obj.transform.SetParent(gameObject.transform);
             return obj;
         }

@@ -46,7 +46,7 @@ namespace AlriLin.Utilities.Debugging
         {
             var sb = new StringBuilder();
             sb.AppendLine(msg);
-            var frame = new StackFrame(stackNumber, true);
+            var frame = new StackFrame(stackNumber + 1, true);
             sb.AppendLine("Caller : " + frame.GetMethod().ReflectedType + "/" + CallerMember(frame.GetMethod().Name));
             var path = frame.GetFileName();
             var t = path ?? string.Empty;

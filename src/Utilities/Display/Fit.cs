@@ -11,7 +11,7 @@ namespace AlriLin.Utilities.Display
         /// <summary>
         ///     Rect Transformサイズを縦横比に合わせる
         /// </summary>
-        public static void RectFit(RectTransform rectTransform)
+        public static void RectFit(this RectTransform rectTransform)
         {
             if (IsPortrait)
             {
@@ -26,7 +26,7 @@ namespace AlriLin.Utilities.Display
         /// <summary>
         ///     CanvasScalerサイズを縦横比に合わせる
         /// </summary>
-        public static void CanvasFit(CanvasScaler scaler)
+        public static void CanvasFit(this CanvasScaler scaler)
         {
             if (IsPortrait)
             {

@@ -1,0 +1,6 @@
+namespace AlriLin.Procedure.Scene
+{
+    public interface ISceneFlow
+    {
+    }
+}
