@@ -21,7 +21,7 @@ namespace AlriLin.Procedure.Command
             var lastAction = _list.LastOrDefault();
             if (lastAction == null) return;
             lastAction();
-            _list.Remove(lastAction);
+            _list.RemoveAt(_list.Count - 1);
         }
     }
 }
