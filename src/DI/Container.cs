@@ -76,8 +76,8 @@ namespace AlriLin.DI
                     return Disposable.Create(() => { });
                 }
 
-                // Looks only on the manager's own object, not its children.
-                var module = manager.GetComponent<TModuler>();
+                // Looks on the manager's own object, then its children, where BindToModule puts it.
+                var module = Binder.FetchOfModule<TModuler>(manager);
                 if (module != null)
                 {
                     // Removes the module's whole GameObject, not just the component.
