@@ -47,11 +47,13 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs one frame: pending scene loads, due Starts, Update, coroutines (UniRx's frame work runs in
-        /// its dispatcher's Update and coroutines), then the destruction of what was destroyed.
+        /// its dispatcher's Update and coroutines), then the destruction of what was destroyed. A coroutine
+        /// started during this frame takes its next step in the next one.
         /// </summary>
         public static void Frame(float deltaTime = 1f / 60f)
         {
             Time.Advance(deltaTime);
+            var dueCoroutines = Coroutines.ToList();
             var actions = FrameStartActions.ToList();
             FrameStartActions.Clear();
             actions.ForEach(action => action());
@@ -70,7 +72,7 @@ namespace UnityEngine
                 }
             }
 
-            foreach (var coroutine in Coroutines.ToList())
+            foreach (var coroutine in dueCoroutines)
             {
                 coroutine.Step();
             }
