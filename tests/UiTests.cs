@@ -133,11 +133,12 @@ namespace AlriLin.Tests
             Assert.Same(first, window.ActiveScreen);
             Assert.True(first.CanControl.Value);
 
+            var third = Open<ScreenPresenterBase>(window, "Stack/Second");
             var allDestroyed = 0;
             window.Helper.OnScreenAllDestroyed.Subscribe(_ => allDestroyed++);
             window.ForceCloseAsObservable().Subscribe();
             EngineLoop.Frame();
-            Assert.True(first == null);
+            Assert.True(first == null && third == null);
             Assert.Null(window.ActiveScreen);
             Assert.NotEqual(0, allDestroyed);
 
