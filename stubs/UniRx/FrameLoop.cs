@@ -163,35 +163,10 @@ namespace UniRx
     internal sealed class DisposeOnDestroyTrigger : MonoBehaviour
     {
         private readonly CompositeDisposable _disposables = new CompositeDisposable();
-        private bool _awoken;
-        private bool _watched;
 
         public void Add(IDisposable disposable)
         {
             _disposables.Add(disposable);
-            if (!_awoken && !_watched)
-            {
-                // OnDestroy runs only for an awoken component (the object is inactive): watch from the frame loop.
-                _watched = true;
-                FrameDispatcher.Run(WatchUntilAwake());
-            }
-        }
-
-        private IEnumerator WatchUntilAwake()
-        {
-            while (this != null && !_awoken)
-            {
-                yield return null;
-            }
-            if (this == null)
-            {
-                _disposables.Dispose();
-            }
-        }
-
-        private void Awake()
-        {
-            _awoken = true;
         }
 
         private void OnDestroy()
@@ -219,69 +194,12 @@ namespace UniRx
             }
         }
 
-        // Starts the routine at once; disposing stops it. An exception from a step is logged and ends it.
+        // Starts the routine at once; disposing stops it.
         public static IDisposable Run(IEnumerator routine)
         {
             var dispatcher = Instance;
-            var run = new RoutineRun(dispatcher);
-            run.Coroutine = dispatcher.StartCoroutine(run.Guard(routine));
-            return run;
-        }
-
-        private sealed class RoutineRun : IDisposable
-        {
-            private readonly FrameDispatcher _dispatcher;
-            private bool _stepping;
-            private bool _finished;
-            private bool _disposed;
-
-            public RoutineRun(FrameDispatcher dispatcher)
-            {
-                _dispatcher = dispatcher;
-            }
-
-            public Coroutine Coroutine { get; set; }
-
-            public IEnumerator Guard(IEnumerator routine)
-            {
-                while (!_disposed)
-                {
-                    var hasNext = false;
-                    _stepping = true;
-                    try
-                    {
-                        hasNext = routine.MoveNext();
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
-                    finally
-                    {
-                        _stepping = false;
-                    }
-                    if (!hasNext || _disposed)
-                    {
-                        break;
-                    }
-                    yield return routine.Current;
-                }
-                _finished = true;
-            }
-
-            public void Dispose()
-            {
-                if (_disposed)
-                {
-                    return;
-                }
-                _disposed = true;
-                // While a step runs, the guard ends the routine itself after the step.
-                if (!_stepping && !_finished && Coroutine != null && _dispatcher != null)
-                {
-                    _dispatcher.StopCoroutine(Coroutine);
-                }
-            }
+            var coroutine = dispatcher.StartCoroutine(routine);
+            return Disposable.Create(() => dispatcher.StopCoroutine(coroutine));
         }
     }
 }

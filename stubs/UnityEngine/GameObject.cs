@@ -37,8 +37,6 @@ namespace UnityEngine
 
         public bool activeInHierarchy => ActiveSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public Scene scene => new Scene(transform.root.gameObject.SceneData);
-
         /// <summary>The scene of a root object; children belong to their root's scene.</summary>
         internal SceneData SceneData
         {
@@ -157,9 +155,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => ComponentList.FirstOrDefault(c => !c.IsDestroyed && type.IsInstanceOfType(c));
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>(false).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
@@ -205,8 +201,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
 
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
@@ -335,8 +329,6 @@ namespace UnityEngine
             set => m_Enabled = value;
         }
 
-        public bool isActiveAndEnabled => m_Enabled && gameObject.activeInHierarchy;
-
         internal bool IsActive => !IsDestroyed && m_Enabled && gameObject.IsLive;
     }
 
@@ -385,7 +377,7 @@ namespace UnityEngine
             }
 
             _waitFor = null;
-            while (_stack.Count > 0)
+            while (_stack.Count > 0 && !IsDone)
             {
                 var top = _stack.Peek();
                 bool hasNext;

@@ -30,8 +30,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => _instanceId;
 
-        public override string ToString() => IsAlive(this) ? $"{name} ({GetType().Name})" : "null";
-
         static bool IsAlive(Object o) => (object) o != null && !o.IsDestroyed;
 
         public static bool operator ==(Object x, Object y)
@@ -83,19 +81,12 @@ namespace UnityEngine
             return EngineLoop.Components.Where(c => c.gameObject.activeInHierarchy).OfType<T>().ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T) Instantiate((Object) original, null);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
-            (T) Instantiate((Object) original, parent);
-
-        public static Object Instantiate(Object original) => Instantiate(original, null);
-
         /// <summary>
         /// A live copy of a GameObject (or of a component's GameObject, returning the copied component):
         /// each component is constructed anew and receives the original's serialized fields, with
         /// references into the original hierarchy pointing at the copies; then Awake runs.
         /// </summary>
-        public static Object Instantiate(Object original, Transform parent)
+        public static T Instantiate<T>(T original) where T : Object
         {
             if (!IsAlive(original))
             {
@@ -109,7 +100,7 @@ namespace UnityEngine
             }
 
             var map = new Dictionary<Object, Object>();
-            var copyRoot = CopyHierarchy(sourceRoot, parent, map);
+            var copyRoot = CopyHierarchy(sourceRoot, null, map);
             copyRoot.name = sourceRoot.name + "(Clone)";
             foreach (var pair in map.ToList())
             {
@@ -120,7 +111,7 @@ namespace UnityEngine
             }
 
             copyRoot.Activate();
-            return map[original];
+            return (T) map[original];
         }
 
         static GameObject CopyHierarchy(GameObject source, Transform parent, Dictionary<Object, Object> map)

@@ -40,13 +40,6 @@ namespace UnityEngine
     {
     }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height)
-        {
-        }
-    }
-
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth)

@@ -30,15 +30,9 @@ namespace UnityEngine
 
         internal static void Clear() => Assets.Clear();
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
-        public static T Load<T>(string path) where T : Object => (T) Load(path, typeof(T));
-
-        public static Object Load(string path, Type systemTypeInstance) =>
-            Assets.Where(asset => asset.Item1 == path).Select(asset => As(asset.Item2, systemTypeInstance))
+        public static T Load<T>(string path) where T : Object =>
+            (T) Assets.Where(asset => asset.Item1 == path).Select(asset => As(asset.Item2, typeof(T)))
                 .FirstOrDefault(asset => asset != null);
-
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
 
         /// <summary>Every asset of that type at the path or in the folders under it.</summary>
         public static Object[] LoadAll(string path, Type systemTypeInstance) =>

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public bool isDone { get; private set; }
 
-        public float progress => isDone ? 1f : 0f;
-
         public event Action<AsyncOperation> completed;
 
         internal void Complete()
@@ -48,8 +46,6 @@ namespace UnityEngine.SceneManagement
         public string name => _data?.Name;
 
         public bool isLoaded => _data != null && _data.IsLoaded;
-
-        public bool IsValid() => _data != null;
 
         public override bool Equals(object other) => other is Scene scene && scene._data == _data;
 
