@@ -4,66 +4,58 @@ using RxSubjects = System.Reactive.Subjects;
 
 namespace UniRx
 {
-    public sealed class Subject<T> : IObserver<T>, IObservable<T>, IDisposable
+    // Hands a subject's work to one of System.Reactive's.
+    public abstract class SubjectWrapper<T> : IObserver<T>, IObservable<T>, IDisposable
     {
-        private readonly RxSubjects.Subject<T> _inner = new RxSubjects.Subject<T>();
+        private protected readonly RxSubjects.SubjectBase<T> Inner;
+
+        private protected SubjectWrapper(RxSubjects.SubjectBase<T> inner)
+        {
+            Inner = inner;
+        }
 
         public void OnNext(T value)
         {
-            _inner.OnNext(value);
+            Inner.OnNext(value);
         }
 
         public void OnError(Exception error)
         {
-            _inner.OnError(error);
+            Inner.OnError(error);
         }
 
         public void OnCompleted()
         {
-            _inner.OnCompleted();
+            Inner.OnCompleted();
         }
 
         public IDisposable Subscribe(IObserver<T> observer)
         {
-            return _inner.Subscribe(observer);
+            return Inner.Subscribe(observer);
         }
 
         public void Dispose()
         {
-            _inner.Dispose();
+            Inner.Dispose();
         }
     }
 
-    public sealed class AsyncSubject<T> : IObserver<T>, IObservable<T>, IDisposable
+    public sealed class Subject<T> : SubjectWrapper<T>
     {
-        private readonly RxSubjects.AsyncSubject<T> _inner = new RxSubjects.AsyncSubject<T>();
-
-        public bool IsCompleted => _inner.IsCompleted;
-
-        public void OnNext(T value)
+        public Subject()
+            : base(new RxSubjects.Subject<T>())
         {
-            _inner.OnNext(value);
+        }
+    }
+
+    public sealed class AsyncSubject<T> : SubjectWrapper<T>
+    {
+        public AsyncSubject()
+            : base(new RxSubjects.AsyncSubject<T>())
+        {
         }
 
-        public void OnError(Exception error)
-        {
-            _inner.OnError(error);
-        }
-
-        public void OnCompleted()
-        {
-            _inner.OnCompleted();
-        }
-
-        public IDisposable Subscribe(IObserver<T> observer)
-        {
-            return _inner.Subscribe(observer);
-        }
-
-        public void Dispose()
-        {
-            _inner.Dispose();
-        }
+        public bool IsCompleted => ((RxSubjects.AsyncSubject<T>) Inner).IsCompleted;
     }
 
     public interface IConnectableObservable<T> : IObservable<T>
