@@ -148,9 +148,9 @@ namespace AlriLin.Tests
         [Fact]
         public void J04_Lifetimes_ActiveScene_NextActiveScene_AndDontDestroy()
         {
+            var kept = new GameObject("Kept").AddComponent<Kept>();
             var thisScene = Container.BindToManager<SceneLived<int>>();
             var nextScene = Container.BindToManager<NextSceneLived<int>>();
-            var kept = new GameObject("Kept").AddComponent<Kept>();
             EngineLoop.Frame();
             Assert.Same(Container.GetRootObject().transform, kept.transform.parent);
 

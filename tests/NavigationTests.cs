@@ -40,11 +40,13 @@ namespace AlriLin.Tests
             var curtain = new GameObject("Curtain").AddComponent<Curtain>();
             service.SceneLoadingSequence.Complete.AsObservable.Subscribe(_ => steps.Add("loaded " + SceneManager.GetActiveScene().name));
             service.InitializeSequence.Complete.AsObservable.Subscribe(_ => steps.Add("initialized"));
+            service.NavigateBefore.AsObservable.Subscribe(state => steps.Add("before " + state.Argument));
+            service.NavigateAfter.AsObservable.Subscribe(_ => steps.Add("after"));
             using (NavigationHooker.NavigationArgumentReplaceAsyncEventBus.Recieve(hook =>
             {
                 if (hook.AfterScene == nameof(Scenes.Game))
                 {
-                    hook.ReplaceArgument("hooked");
+                    hook.ReplaceArgument(hook.Argument + " hooked");
                 }
 
                 return Observable.ReturnUnit();
@@ -52,18 +54,18 @@ namespace AlriLin.Tests
             {
                 service.Navigator.MoveNavigate.NavigateAsyncAsObservable(Scenes.Game, "asked").Subscribe(_ => steps.Add("done"));
                 EngineLoop.Frames(3);
-                Assert.Empty(steps);
+                Assert.Equal(new[] { "before asked hooked" }, steps);
 
                 curtain.Closed.OnNext(Unit.Default);
                 curtain.Closed.OnCompleted();
                 EngineLoop.Frame();
             }
 
-            Assert.Equal(new[] { "loaded Game", "initialized", "done" }, steps);
+            Assert.Equal(new[] { "before asked hooked", "loaded Game", "initialized", "after", "done" }, steps);
             Assert.True(curtain == null);
             Assert.Equal(2, navigated.Count);
-            Assert.Equal(("Main", "Game", "hooked"), (navigated[1].BeforeScene, navigated[1].AfterScene, navigated[1].Argument));
-            Assert.Equal(("Game", "hooked"), (service.LatestScene, service.LatestArgument));
+            Assert.Equal(("Main", "Game", "asked hooked"), (navigated[1].BeforeScene, navigated[1].AfterScene, navigated[1].Argument));
+            Assert.Equal(("Game", "asked hooked"), (service.LatestScene, service.LatestArgument));
         }
 
         [Fact]
@@ -77,7 +79,9 @@ namespace AlriLin.Tests
             var loading = new AsyncSubject<Unit>();
             var before = new List<INavigationArgument>();
             var navigated = new List<INavigationArgument>();
+            var after = new List<INavigationArgument>();
             service.NavigateBefore.AsObservable.Subscribe(before.Add);
+            service.NavigateAfter.AsObservable.Subscribe(after.Add);
             service.Navigated.AsObservable.Subscribe(navigated.Add);
             using (service.SceneLoadingSequence.Do.Recieve(_ => loading))
             {
@@ -92,6 +96,7 @@ namespace AlriLin.Tests
 
             var reloaded = Assert.Single(navigated);
             Assert.Same(before[0], reloaded);
+            Assert.Same(reloaded, Assert.Single(after));
             Assert.Equal(("Game", "Game", 5, true), (reloaded.BeforeScene, reloaded.AfterScene, reloaded.Argument, reloaded.IsLoadingSequence));
             Assert.False(reloaded.IsBeforeSceneAnonymous);
             Assert.True(keeper != null);

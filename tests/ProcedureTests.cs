@@ -192,21 +192,22 @@ namespace AlriLin.Tests
             var load = new LoadProcess();
             var seen = new List<string>();
             load.OnBeginLoadAsObservable.Subscribe(_ => seen.Add("begin"));
+            load.OnLoadingAsObservable.Subscribe(percent => seen.Add(percent.ToString()));
             load.OnEndAsObservable.Subscribe(_ => seen.Add("end"));
 
             var loader = new Loader();
             load.StartLoading(loader);
             EngineLoop.Frame();
-            Assert.Equal("1 begin", $"{loader.Steps} {string.Join(",", seen)}");
+            Assert.Equal("1 begin,0", $"{loader.Steps} {string.Join(",", seen)}");
             EngineLoop.Frames(3);
-            Assert.Equal("3 begin,end", $"{loader.Steps} {string.Join(",", seen)}");
+            Assert.Equal("3 begin,0,100,end", $"{loader.Steps} {string.Join(",", seen)}");
 
             var stopped = new Loader();
             load.StartLoading(stopped);
             EngineLoop.Frame();
             load.StopLoading();
             EngineLoop.Frames(3);
-            Assert.Equal("1 begin,end,begin", $"{stopped.Steps} {string.Join(",", seen)}");
+            Assert.Equal("1 begin,0,100,end,begin,0", $"{stopped.Steps} {string.Join(",", seen)}");
         }
 
         [Fact]

@@ -104,6 +104,11 @@ namespace AlriLin.Tests
             Assert.Equal(201, dialog.GetComponent<Canvas>().sortingOrder);
             Assert.True(overlay.IsEnableProperty.Value);
 
+            var alert = Window<ModalWindow>("Stack/Alert");
+            alert.CloseAsObservable().Subscribe();
+            EngineLoop.Frame();
+            Assert.True(alert == null);
+            Assert.True(overlay.IsEnableProperty.Value);
             dialog.CloseAsObservable().Subscribe();
             EngineLoop.Frame();
             Assert.True(dialog == null);

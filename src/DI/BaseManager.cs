@@ -25,7 +25,7 @@ namespace AlriLin.DI
             _inject.AddTo(this);
 
             // Bindings run before lifecycle setup, and the hook registers only after both.
-            Container.BindToManager<BaseManager>();
+            Container.GetRootObject();
             InstallBindings(_inject);
             SetupLifeCycle(_scope);
             

@@ -15,9 +15,11 @@ namespace AlriLin.Procedure.Load
         public void StartLoading(ILoadCoroutine loadCoroutine)
         {
             _beginLoadSubject.OnNext(Unit.Default);
+            _loadingSubject.OnNext(0f);
             _loadingProcessDisposable =
                 Observable
                     .FromCoroutine(() => loadCoroutine.Process(_loadingSubject), false)
+                    .Do(_ => _loadingSubject.OnNext(100f))
                     .Subscribe(unit => _endSubject.OnNext(unit));
         }
         public void StopLoading()

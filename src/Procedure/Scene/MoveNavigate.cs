@@ -22,7 +22,7 @@ namespace AlriLin.Procedure.Scene
                 String changedScene = afterScene.ToString();
 
                 var state = new NavigationArgument(memory, changedScene, argument);
-                NavigationHooker.NavigationArgumentReplaceAsyncEventBus.PublishAsyncAsObservable(state);
+                _properties.NavigateBeforeProperty.Observer().OnNext(state);
                 var collection = Object.FindObjectsOfType<SceneLifecycle>();
                 var tasks = collection.Select(sceneLifecycle => sceneLifecycle.BeforeSceneTransitionAsObservable()).ToArray();
                 var sceneNameDisposable =
@@ -36,6 +36,7 @@ namespace AlriLin.Procedure.Scene
                         .SelectMany(_ => _properties.InitializeSequence.ExecuteAsObservable(state, __ => state))
                         .Subscribe(_ =>
                         {
+                            _properties.NavigateAfterProperty.Observer().OnNext(state);
                             _properties.NavigatedProperty.Observer().OnNext(state);
                             observer.OnNext(Unit.Default);
                             observer.OnCompleted();

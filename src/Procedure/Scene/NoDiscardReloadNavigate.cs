@@ -27,6 +27,7 @@ namespace AlriLin.Procedure.Scene
                     ContinueWith(_ => _properties.InitializeSequence.ExecuteAsObservable(state, __ => state)).Select(_ => Unit.Default).
                     Subscribe(_ =>
                     {
+                        _properties.NavigateAfterProperty.Observer().OnNext(state);
                         _properties.NavigatedProperty.Observer().OnNext(state);
                         observer.OnNext(Unit.Default);
                         observer.OnCompleted();

@@ -73,18 +73,6 @@ namespace AlriLin.URP.Window
                         }))
                 .AddTo(this);
 
-            WindowEvent.WindowTrigger.OnCloseIn.Before.Recieve(@_ =>
-                    Observable.ReturnUnit()
-                        .ForEachAsync(l =>
-                        {
-                            if (@_ != this)
-                                return;
-                            var overlayGuard = this.GetManager<InputGuard.InputGuard>().OverlayGuard;
-                            // Re-guards under the same key without touching the overlay color.
-                            overlayGuard.GuardService.Guard(@_.Handle.PrefabName);
-                        })
-                )
-                .AddTo(this);
             WindowEvent.WindowTrigger.OnDestroy.ReceiveAsObservable()
                 .Subscribe(a =>
                 {
