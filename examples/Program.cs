@@ -6,6 +6,7 @@ using AlriLin.Procedure.Scene;
 using AlriLin.URP.DIalog;
 using AlriLin.URP.Ui;
 using AlriLin.URP.Window;
+using AlriLin.Utilities.Extends;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,9 +25,7 @@ windowPrefab.AddComponent<ModalWindow>();
 Resources.Register("Stack/DialogWindow", windowPrefab);
 var confirmPrefab = new GameObject("Confirm");
 confirmPrefab.SetActive(false);
-var okButton = new GameObject("OkButton");
-okButton.transform.SetParent(confirmPrefab.transform);
-Inspector.Set(confirmPrefab.AddComponent<Confirm>(), "_button", okButton.AddComponent<Button>());
+Inspector.Set(confirmPrefab.AddComponent<Confirm>(), "_button", confirmPrefab.CreateComponent<Button>("OkButton", confirmPrefab.transform));
 Resources.Register("Stack/Confirm", confirmPrefab);
 
 var window = ui.ScenePresenter.OpenWindow("Stack/DialogWindow");

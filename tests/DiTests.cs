@@ -10,6 +10,7 @@ using AlriLin.Semantic;
 using AlriLin.URP.InputGuard;
 using AlriLin.URP.Transition;
 using AlriLin.URP.Ui;
+using AlriLin.Utilities.Extends;
 using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -187,12 +188,7 @@ namespace AlriLin.Tests
         public void J05_HookPrefabs_AreInstantiatedUnderTheManager_AndEachHookGetsIt()
         {
             Prefab("Hook/Notice/Counter", hook => hook.AddComponent<Hooking>());
-            Prefab("Hook/Notice/Badge", hook =>
-            {
-                var child = new GameObject("Icon");
-                child.transform.SetParent(hook.transform);
-                child.AddComponent<Hooking>();
-            });
+            Prefab("Hook/Notice/Badge", hook => hook.CreateComponent<Hooking>("Icon", hook.transform));
 
             var notice = Container.BindToManager<Notice>();
 

@@ -8,6 +8,7 @@ using AlriLin.URP.Transition;
 using AlriLin.URP.Ui;
 using AlriLin.URP.Window;
 using AlriLin.Utilities.Android;
+using AlriLin.Utilities.Extends;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,13 +39,6 @@ namespace AlriLin.Tests
         {
             UnityEngine.Input.PressKey(KeyCode.Escape);
             EngineLoop.Frame();
-        }
-
-        static T Part<T>(GameObject owner, string name) where T : Component
-        {
-            var part = new GameObject(name);
-            part.transform.SetParent(owner.transform);
-            return part.AddComponent<T>();
         }
 
         [Fact]
@@ -182,12 +176,12 @@ namespace AlriLin.Tests
         {
             var window = Window<ModalWindow>("Stack/Dialog");
             Prefab("Stack/Confirm", go => Inspector.Set(Inspector.Set(go.AddComponent<Dialog.Confirm>(),
-                "_button", Part<Button>(go, "Ok")), "_titleText", Part<Text>(go, "Title")));
+                "_button", go.CreateComponent<Button>("Ok", go.transform)), "_titleText", go.CreateComponent<Text>("Title", go.transform)));
             Prefab("Stack/Either", go => Inspector.Set(Inspector.Set(go.AddComponent<Dialog.Either>(),
-                "_noButton", Part<Button>(go, "No")), "_bodyText", Part<Text>(go, "Body")));
+                "_noButton", go.CreateComponent<Button>("No", go.transform)), "_bodyText", go.CreateComponent<Text>("Body", go.transform)));
             Prefab("Stack/Input", go => Inspector.Set(Inspector.Set(go.AddComponent<Dialog.Input>(),
-                "_okButton", Part<Button>(go, "Ok")), "_inputField", Part<InputField>(go, "Field")));
-            Prefab("Stack/Progress", go => Inspector.Set(go.AddComponent<Dialog.Progress>(), "_image", Part<Slider>(go, "Bar")));
+                "_okButton", go.CreateComponent<Button>("Ok", go.transform)), "_inputField", go.CreateComponent<InputField>("Field", go.transform)));
+            Prefab("Stack/Progress", go => Inspector.Set(go.AddComponent<Dialog.Progress>(), "_image", go.CreateComponent<Slider>("Bar", go.transform)));
 
             var confirm = Open<Dialog.Confirm>(window, "Stack/Confirm");
             var either = Open<Dialog.Either>(window, "Stack/Either");
