@@ -144,6 +144,11 @@ namespace AlriLin.Tests
 
             Assert.True(module == null);
             Assert.True(sound != null);
+
+            var own = sound.gameObject.AddComponent<OwnModule>();
+            Watch(Container.DeleteModule<Sound, OwnModule>());
+            EngineLoop.Frame();
+            Assert.True(own == null && sound != null);
         }
 
         [Fact]

@@ -99,10 +99,12 @@ namespace AlriLin.Tests
             Assert.True(overlay.IsEnableProperty.Value);
 
             var alert = Window<ModalWindow>("Stack/Alert");
+            Assert.Equal((199, 201), (dialog.GetComponent<Canvas>().sortingOrder, alert.GetComponent<Canvas>().sortingOrder));
             alert.CloseAsObservable().Subscribe();
-            EngineLoop.Frame();
+            EngineLoop.Frames(2);
             Assert.True(alert == null);
             Assert.True(overlay.IsEnableProperty.Value);
+            Assert.Equal(201, dialog.GetComponent<Canvas>().sortingOrder);
             dialog.CloseAsObservable().Subscribe();
             EngineLoop.Frame();
             Assert.True(dialog == null);
@@ -133,10 +135,20 @@ namespace AlriLin.Tests
             Assert.True(first.CanControl.Value);
 
             var third = Open<ScreenPresenterBase>(window, "Stack/Second");
+            Prefab("Stack/Badge", go => go.AddComponent<FreeScreen>());
+            Open<ScreenPresenterBase>(window, "Stack/Badge").CloseAsObservable().Subscribe();
+            EngineLoop.Frame();
             var allDestroyed = 0;
+            var forced = new List<ScreenPresenterBase>();
             window.Helper.OnScreenAllDestroyed.Subscribe(_ => allDestroyed++);
+            Container.BindToManager<Ui>().ScreenEvent.ScreenTrigger.OnForceClose.Recieve(screen =>
+            {
+                forced.Add(screen);
+                return Observable.ReturnUnit();
+            });
             window.ForceCloseAsObservable().Subscribe();
             EngineLoop.Frame();
+            Assert.Equal(new[] { third, first }, forced);
             Assert.True(first == null && third == null);
             Assert.Null(window.ActiveScreen);
             Assert.NotEqual(0, allDestroyed);
@@ -166,6 +178,13 @@ namespace AlriLin.Tests
             Assert.NotNull(under);
             Assert.Same(under, window.ActiveScreen);
             Assert.True(under.CanControl.Value);
+
+            window.OpenBackInScreenAsObservable("Stack/Top").Subscribe();
+            var tail = window.transform.GetChild(window.transform.childCount - 1).GetComponent<ScreenPresenterBase>();
+            tail.CloseAsObservable().Subscribe();
+            EngineLoop.Frame();
+            Assert.True(tail == null);
+            Assert.Same(under, window.ActiveScreen);
 
             Assert.Throws<ArgumentException>(() => window.OpenBackInScreenAsObservable("Stack/Free").Subscribe());
             Assert.Same(under, window.ActiveScreen);
@@ -213,6 +232,7 @@ namespace AlriLin.Tests
             var received = new List<ScreenPresenterBase>();
             Container.BindToManager<Ui>().ScreenEvent.ScreenTrigger.OnAndroidBack.ReceiveAsObservable()
                 .Subscribe(received.Add);
+            Back();
             Prefab("Stack/Page", go => go.AddComponent<ModelessScreen>());
             var page = Open<ScreenPresenterBase>(Window<ModelessWindow>("Stack/Main"), "Stack/Page");
             Window<FreeWindow>("Stack/Hud");

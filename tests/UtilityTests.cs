@@ -41,6 +41,23 @@ namespace AlriLin.Tests
         {
         }
 
+        sealed class Radio : AutomaticallySingletonMonoBehaviour<Radio>
+        {
+        }
+
+        sealed class Listener : MonoBehaviour
+        {
+            public Radio Heard;
+
+            void Awake() => Heard = Radio.Instance;
+        }
+
+        sealed class Stage : MonoBehaviour
+        {
+            public SimpleTransform Mark = new SimpleTransform();
+            public StorableTransform Stored;
+        }
+
         sealed class Chair : EditableActor
         {
             public override IArea Area { get; protected set; }
@@ -73,8 +90,8 @@ namespace AlriLin.Tests
         {
             var raffle = new RaffleDraw<string>(new Dictionary<string, int> { { "A", 1 }, { "B", 1 }, { "C", 1 } }, 11);
 
-            Assert.Equal(new[] { "A", "C", "C" }, raffle.DrawDuplicateList(3, new[] { "A" }, new[] { "A", "B" }));
-            Assert.Equal(new[] { "A", "B" }, raffle.Sellection(2, new string[0]).OrderBy(x => x));
+            Assert.Equal(new[] { "A", "C" }, raffle.DrawDuplicateList(3, new[] { "A" }, new[] { "A", "B" }));
+            Assert.Equal(new[] { "A", "B", "C" }, raffle.Sellection(3, new string[0]).OrderBy(x => x));
             Assert.Throws<ArgumentException>(() => raffle.Sellection(1, new[] { "A", "B" }));
         }
 
@@ -130,6 +147,9 @@ namespace AlriLin.Tests
             var position = simple.Position;
             position.x = 9f;
             Assert.Equal(new Vector3(1f, 2f, 3f), simple.Position);
+            var stage = Prefab("Stage", go => go.AddComponent<Stage>().Mark.Position = new Vector3(1f, 2f, 3f));
+            var copied = UnityEngine.Object.Instantiate(stage.GetComponent<Stage>()).Mark;
+            Assert.Equal((new Vector3(1f, 2f, 3f), Vector3.one), (copied.Position, copied.LocalSccale));
 
             var list = new BinaryActorList();
             var chair = new CommonInformation("chair", "Furniture");
@@ -147,6 +167,15 @@ namespace AlriLin.Tests
             EngineLoop.Frame();
             Assert.True(extra == null);
             Assert.Contains(Logs, log => log.StartsWith("Error: ") && log.Contains("Jukebox (AG)"));
+
+            var studio = new GameObject("Studio");
+            studio.SetActive(false);
+            var listener = studio.AddComponent<Listener>();
+            var radio = studio.AddComponent<Radio>();
+            studio.SetActive(true);
+            EngineLoop.Frame();
+            Assert.True(radio != null);
+            Assert.Same(radio, listener.Heard);
 
             var deleter = new GameObject("Deleter").AddComponent<AutomaticDeleteManager>();
             Inspector.Set(deleter, "_automaticDelectionGameObject", new GameObject("Bin"));
@@ -219,7 +248,8 @@ namespace AlriLin.Tests
             chair.transform.position = new Vector3(1f, 2f, 3f);
             chair.transform.eulerAngles = new Vector3(0f, 90f, 0f);
             chair.transform.localScale = new Vector3(2f, 2f, 2f);
-            var stored = new StorableTransform(chair.transform);
+            var stage = Prefab("Stage", go => go.AddComponent<Stage>().Stored = new StorableTransform(chair.transform));
+            var stored = UnityEngine.Object.Instantiate(stage.GetComponent<Stage>()).Stored;
             chair.transform.position = chair.transform.eulerAngles = Vector3.zero;
             chair.transform.localScale = Vector3.one;
             stored.ReflectOnTransform(chair.transform);

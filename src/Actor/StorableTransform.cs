@@ -10,15 +10,15 @@ namespace AlriLin.Actor
     [Serializable]
     public sealed class StorableTransform
     {
-        [SerializeField] readonly Vector3 _position;
+        [SerializeField] Vector3 _position;
 
-        [SerializeField] readonly float _eulerAnglesX;
+        [SerializeField] float _eulerAnglesX;
 
-        [SerializeField] readonly float _eulerAnglesY;
+        [SerializeField] float _eulerAnglesY;
 
-        [SerializeField] readonly float _eulerAnglesZ;
+        [SerializeField] float _eulerAnglesZ;
 
-        [SerializeField] readonly Vector3 _scale;
+        [SerializeField] Vector3 _scale;
 
         /// <summary>
         /// Position and rotation are taken in world space but scale is local. ReflectOnTransform

@@ -80,8 +80,8 @@ namespace AlriLin.DI
                 var module = Binder.FetchOfModule<TModuler>(manager);
                 if (module != null)
                 {
-                    // Removes the module's whole GameObject, not just the component.
-                    UnityEngine.Object.Destroy(module.gameObject);
+                    // Removes the module's whole GameObject, or only the component when it sits on the manager's own.
+                    UnityEngine.Object.Destroy(module.gameObject == manager.gameObject ? module : (UnityEngine.Object) module.gameObject);
                     observer.OnNext(Unit.Default);
                     observer.OnCompleted();
                 }

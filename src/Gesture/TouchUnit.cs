@@ -392,12 +392,8 @@ namespace AlriLin.Gesture
         /// <param name="eventData"></param>
         public void OnPointerDown(PointerEventData eventData)
         {
-            // Only a single touch arms the tap. A later down with another touch count does not
-            // clear an earlier arming.
-            if (Utilities.InputController.TouchCount() == 1)
-            {
-                CanTap = true;
-            }
+            // Only a single touch arms the tap. A down with another touch count clears it.
+            CanTap = Utilities.InputController.TouchCount() == 1;
 
             if (!CanTap)
             {

@@ -56,7 +56,7 @@ namespace AlriLin.Utilities
                 _initialized = true;
                 DontDestroyOnLoad(gameObject);
             }
-            else
+            else if (_instance != this)
             {
                 Destroy(this);
                 Debug.LogError(typeof(T) + " は既に他のGameObjectにアタッチされているため、コンポーネントを破棄しました. " +

@@ -10,7 +10,9 @@ namespace AlriLin.Utilities
 
         private readonly BoolReactiveProperty _isCompleted = new BoolReactiveProperty();
 
-        public ReadOnlyReactiveProperty<bool> IsCompleted => _isCompleted.ToReadOnlyReactiveProperty();
+        private ReadOnlyReactiveProperty<bool> _readOnlyIsCompleted;
+
+        public ReadOnlyReactiveProperty<bool> IsCompleted => _readOnlyIsCompleted ??= _isCompleted.ToReadOnlyReactiveProperty();
 
         public Commander()
         {
@@ -45,6 +47,7 @@ namespace AlriLin.Utilities
             lock (_lockObject)
             {
                 _asyncSubject.Dispose();
+                _isCompleted.Dispose();
             }
         }
     }

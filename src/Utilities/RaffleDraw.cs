@@ -118,7 +118,8 @@ namespace AlriLin.Utilities
                     break;
                 }
 
-                var draw = Draw(newDictionary);
+                var draw = DuplicateDraw(newDictionary);
+                newDictionary.Remove(draw);
                 result.Add(draw);
             }
 

@@ -5,11 +5,11 @@ namespace AlriLin.Utilities
     [System.Serializable]
     public class SimpleVector3
     {
-        public float X { get; set; }
+        [field: SerializeField] public float X { get; set; }
 
-        public float Y { get; set; }
+        [field: SerializeField] public float Y { get; set; }
 
-        public float Z { get; set; }
+        [field: SerializeField] public float Z { get; set; }
 
         public SimpleVector3()
         {

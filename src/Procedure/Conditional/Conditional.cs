@@ -23,6 +23,7 @@ namespace AlriLin.Procedure.Conditional
         public virtual void WhenCustom(List<IObservable<bool>> list, Func<IList<bool>, bool> func)
         {
             var stream = list.CombineLatest().Select(func);
+            _disposable?.Dispose();
             _disposable = stream.Subscribe(b => _condition.Value = b);
         }
         public void WhenBool(Func<bool> func)

@@ -12,7 +12,8 @@ namespace AlriLin.Procedure.EventWatcher
         readonly SubjectProperty<Unit> _finishProperty = new SubjectProperty<Unit>();
         readonly ReactiveProperty<StateEnum> _stateProperty = new ReactiveProperty<StateEnum>(StateEnum.Stopping);
         public IReadOnlySubjectProperty<Unit> Finished => _finishProperty;
-        public ReadOnlyReactiveProperty<StateEnum> StateProperty => _stateProperty.ToReadOnlyReactiveProperty();
+        ReadOnlyReactiveProperty<StateEnum> _readOnlyStateProperty;
+        public ReadOnlyReactiveProperty<StateEnum> StateProperty => _readOnlyStateProperty ??= _stateProperty.ToReadOnlyReactiveProperty();
         public EventWatcher(Action<IReadOnlyAsyncEventBus<Unit>> asyncMessageReceiver)
         {
             asyncMessageReceiver(_bus);

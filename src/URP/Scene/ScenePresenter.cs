@@ -41,7 +41,7 @@ namespace AlriLin.URP.Scene
             BackKeyHelper.BackKeyAsObservable().Subscribe(_ =>
             {
                 var currentStack = _modalStack.Count != 0 ? _modalStack : _modelessStack;
-                var currentScreen = currentStack.Peek().ActiveScreen;
+                var currentScreen = currentStack.Count == 0 ? null : currentStack.Peek().ActiveScreen;
 
                 if (currentScreen == null || !currentScreen.CanControl.Value)
                 {

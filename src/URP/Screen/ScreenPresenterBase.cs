@@ -24,7 +24,9 @@ namespace AlriLin.URP.Screen
 
         public ReadOnlyReactiveProperty<bool> IsInitialized => _initializeCommander.IsCompleted;
 
-        public ReadOnlyReactiveProperty<bool> CanControl => _canControl.ToReadOnlyReactiveProperty();
+        private ReadOnlyReactiveProperty<bool> _readOnlyCanControl;
+
+        public ReadOnlyReactiveProperty<bool> CanControl => _readOnlyCanControl ??= _canControl.ToReadOnlyReactiveProperty();
 
         public IObservable<Unit> SetupAsObservable()
         {

@@ -10,7 +10,7 @@ namespace AlriLin.URP.Window
     {
         /// <summary>
         /// Places this window one above the overlay guard, so the guard blocks input behind it but
-        /// not the window itself.
+        /// not the window itself; one below it while a newer modal window is shown.
         /// </summary>
         protected static readonly int AddSortOrder = 1;
         private const int MinSoringOrder = 0;
@@ -25,8 +25,8 @@ namespace AlriLin.URP.Window
         protected override void Awake()
         {
             base.Awake();
-            // ChangeSortingOrder does not check which window fired, so this window is re-sorted on
-            // every window's open and close-in.
+            // Its own open and close-in put this window above the guard, another modal window's drop
+            // it below, and other windows' leave it where it is.
             WindowEvent.WindowTrigger.OnOpen.Before.Recieve(ChangeSortingOrder).AddTo(this);
             WindowEvent.WindowTrigger.OnCloseIn.Before.Recieve(ChangeSortingOrder).AddTo(this);
             Setup();
@@ -39,9 +39,11 @@ namespace AlriLin.URP.Window
             return Observable.NextFrame().Take(1)
                 .ForEachAsync(_ =>
                 {
+                    if (presenterBase != this && presenterBase.Type != WindowType.Modal)
+                        return;
                     var inputGuard = this.GetManager<InputGuard.InputGuard>();
                     var overlayGuardOrder = inputGuard.OverlayGuard.OverlayCanvas.SortingOrder;
-                    var order = overlayGuardOrder + AddSortOrder;
+                    var order = overlayGuardOrder + (presenterBase == this ? AddSortOrder : -AddSortOrder);
                     // Example: a guard at 5 gives 6, while a guard at 999 stays 999, level with
                     // the guard.
                     order = Mathf.Clamp(order, MinSoringOrder, MaxSoringOrder);

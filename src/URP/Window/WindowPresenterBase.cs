@@ -38,11 +38,11 @@ namespace AlriLin.URP.Window
             WindowEvent = manager.WindowEvent;
             ScreenEvent = manager.ScreenEvent;
             //BackKeyが押された場合、
-            ScreenEvent.ScreenTrigger.OnBackIn.Before.Recieve(PublishOnScreenWillChange);
-            ScreenEvent.ScreenTrigger.OnMoveIn.Before.Recieve(PublishOnScreenWillChange);
+            ScreenEvent.ScreenTrigger.OnBackIn.Before.Recieve(PublishOnScreenWillChange).AddTo(this);
+            ScreenEvent.ScreenTrigger.OnMoveIn.Before.Recieve(PublishOnScreenWillChange).AddTo(this);
 
-            ScreenEvent.ScreenTrigger.OnBackIn.Complete.AsObservable.Subscribe(PublishScreenDidChanged);
-            ScreenEvent.ScreenTrigger.OnMoveIn.Complete.AsObservable.Subscribe(PublishScreenDidChanged);
+            ScreenEvent.ScreenTrigger.OnBackIn.Complete.AsObservable.Subscribe(PublishScreenDidChanged).AddTo(this);
+            ScreenEvent.ScreenTrigger.OnMoveIn.Complete.AsObservable.Subscribe(PublishScreenDidChanged).AddTo(this);
             ScreenEvent.ScreenTrigger.OnDestroy.ReceiveAsObservable().Subscribe(CheckOnDestroy).AddTo(this);
             WindowEvent.WindowTrigger.Initialize.PublishAsyncAsObservable(this)
                 .DoOnCompleted(() => { _initializeCommander.Done(); })
@@ -235,10 +235,11 @@ namespace AlriLin.URP.Window
 
             if (!_stack.Contains(presenterBase))
             {
+                _freeStack.Remove(presenterBase);
                 return;
             }
 
-            _stack.DeleteHead();
+            _stack.Remove(presenterBase);
             WindowEvent.WindowTrigger.OnScreenDestroyed.Publish(presenterBase);
             if (_stack.IsEmpty())
             {
