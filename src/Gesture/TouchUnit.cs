@@ -119,7 +119,7 @@ namespace AlriLin.Gesture
 
         Vector3 _screenPoint;//드래그 하기전 미리 불러와서 사전에 저장해서 대기
 
-        Vector3 _beginPoition;
+        Vector3 _beginPosition;
 
         Vector3 _offset;
 
@@ -160,7 +160,7 @@ namespace AlriLin.Gesture
             _offset = targetGameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(x, y, _screenPoint.z));
             // For an object at (2,0,5) grabbed at world (1.5,0,5), the offset is (0.5,0,0). This
             // keeps the object half a unit right of the finger instead of snapping to it.
-            _beginPoition = targetGameObject.transform.position;// 타겟 오브젝트를 캐싱
+            _beginPosition = targetGameObject.transform.position;// 타겟 오브젝트를 캐싱
         }
 
         /// <summary>
@@ -179,12 +179,12 @@ namespace AlriLin.Gesture
             float y = eventData.position.y;
 
             //캐싱해둔 스크린 위치값에 드래깅 이벤트가 진행중인 터치의 현재 위치값에 타겟 오브젝트와의 오프셋값을 더해준다.
-            var ve3 = new Vector3(x, y, _screenPoint.z);
-            var value = Camera.main.ScreenToWorldPoint(ve3) + _offset;
+            var currentScreenPoint = new Vector3(x, y, _screenPoint.z);
+            var value = Camera.main.ScreenToWorldPoint(currentScreenPoint) + _offset;
             // A disabled axis keeps its start value. With YAxisEnable false, y stays fixed however
             // the finger moves.
-            var vector = new Vector3(XAxisEnable ? value.x : _beginPoition.x, YAxisEnable ? value.y : _beginPoition.y,
-                ZAxisEnable ? value.z : _beginPoition.z);
+            var vector = new Vector3(XAxisEnable ? value.x : _beginPosition.x, YAxisEnable ? value.y : _beginPosition.y,
+                ZAxisEnable ? value.z : _beginPosition.z);
             // Only reports the wanted position. Subscribers must move the object themselves.
             _onDragSubject.OnNext(new Tuple<PointerEventData, GameObject, Vector3>(eventData, targetGameObject, vector));//드래그 리액터에 넘김
         }
@@ -210,7 +210,7 @@ namespace AlriLin.Gesture
     {
         Vector3 _screenPoint;
 
-        Vector3 _beginPoition;
+        Vector3 _beginPosition;
 
         Vector3 _offset;
 
@@ -262,7 +262,7 @@ namespace AlriLin.Gesture
             float y = Input.mousePosition.y;
 
             _offset = targetGameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(x, y, _screenPoint.z));
-            _beginPoition = targetGameObject.transform.position;
+            _beginPosition = targetGameObject.transform.position;
         }
 
         /// <summary>
@@ -281,11 +281,11 @@ namespace AlriLin.Gesture
             float x = eventData.position.x;
             float y = eventData.position.y;
 
-            var ve3 = new Vector3(x, y, _screenPoint.z);
-            var value = Camera.main.ScreenToWorldPoint(ve3) + _offset;
+            var currentScreenPoint = new Vector3(x, y, _screenPoint.z);
+            var value = Camera.main.ScreenToWorldPoint(currentScreenPoint) + _offset;
             // Measured from the drag start, not from the last turn, so each swing must end
             // StrokeLength away from the start on the new side.
-            var diff = value - _beginPoition;
+            var diff = value - _beginPosition;
 
             var dirMagnitude = diff.magnitude;
             // A zero diff gives NaN here. With a positive StrokeLength, the length check below

@@ -9,6 +9,6 @@ namespace AlriLin.Hook
         public static IReadOnlySubjectProperty<Unit> SaveStart => ActiveRecordHooker.SaveStart;
         public static IReadOnlySubjectProperty<Unit> LoadStart => ActiveRecordHooker.LoadStart;
         public static IObservable<Unit> SaveAllFinish => ActiveRecordHooker.SaveAllFinish;
-        public static IObservable<Unit> LoadAllFinish => ActiveRecordHooker.LoadAllinish;
+        public static IObservable<Unit> LoadAllFinish => ActiveRecordHooker.LoadAllFinish;
     }
 }

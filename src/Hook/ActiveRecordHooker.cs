@@ -12,7 +12,7 @@ namespace AlriLin.Hook
                 .Select(_ => Unit.Default)
                 .Publish()
                 .RefCount();
-        public static IObservable<Unit> LoadAllinish =>
+        public static IObservable<Unit> LoadAllFinish =>
             Observable
                 .ZipLatest(LoadStart.AsObservable, LoadEnd.AsObservable)
                 .Select(_ => Unit.Default)

@@ -23,11 +23,11 @@ namespace AlriLin.Hook
             foreach (var target in collection)
             {
                 var hookerObj = UnityEngine.Object.Instantiate(target);
-                hookerObj.gameObject.transform.SetParent(baseManager.gameObject.transform);
+                hookerObj.transform.SetParent(baseManager.gameObject.transform);
                 hookerObj.name = 
                 hookerObj.name.Replace("(Clone)", "Hooker");
                 var hookMethods = hookerObj.GetComponentsInChildren<IManagerHook>();
-                foreach (var hook2 in hookMethods) { hook2.Hook(hook); }
+                foreach (var managerHook in hookMethods) { managerHook.Hook(hook); }
             }
         }
     }

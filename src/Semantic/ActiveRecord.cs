@@ -64,9 +64,9 @@ namespace AlriLin.Semantic
                     return Disposable.Empty;
                 }
 
-                return Loading(binaryWriter =>
+                return Loading(binaryReader =>
                 {
-                    Deserializing(binaryWriter);
+                    Deserializing(binaryReader);
                 }).Subscribe(unit =>
                 {
                     ActiveRecordHooker.LoadEnd.Observer().OnNext(Unit.Default);

@@ -11,6 +11,6 @@ namespace AlriLin.Semantic
         /// <summary>
         /// The reader must read fields in the same order and types that OnSaveSerialize wrote them.
         /// </summary>
-        void OnLoadSerialize(BinaryReader binaryReader, byte[] byteLength);
+        void OnLoadSerialize(BinaryReader binaryReader, byte[] buffer);
     }
 }

@@ -4,7 +4,7 @@ namespace AlriLin.Semantic
 
     public class LambdaSerializer : ISerializer
     {
-        public delegate void Read(BinaryReader binaryReader, byte[] length);
+        public delegate void Read(BinaryReader binaryReader, byte[] buffer);
         public delegate void Save(BinaryWriter binaryWriter);
 
         private readonly Save _save;
@@ -24,9 +24,9 @@ namespace AlriLin.Semantic
             _save.Invoke(binaryWriter);
         }
 
-        public void OnLoadSerialize(BinaryReader binaryReader, byte[] byteLength)
+        public void OnLoadSerialize(BinaryReader binaryReader, byte[] buffer)
         {
-            _read.Invoke(binaryReader, byteLength);
+            _read.Invoke(binaryReader, buffer);
         }
     }
 }

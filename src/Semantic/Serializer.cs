@@ -54,8 +54,8 @@ namespace AlriLin.Semantic
                 return;
             }
 
-            var length = Buffers[io.SerializeKey];
-            IoBinary.BinaryRead(length, reader => { io.OnLoadSerialize(reader, length); });
+            var buffer = Buffers[io.SerializeKey];
+            IoBinary.BinaryRead(buffer, reader => { io.OnLoadSerialize(reader, buffer); });
         }
 
         public object Clone()
@@ -96,7 +96,7 @@ namespace AlriLin.Semantic
             Export(binaryWriter);
         }
 
-        public void OnLoadSerialize(BinaryReader binaryReader, byte[] byteLength)
+        public void OnLoadSerialize(BinaryReader binaryReader, byte[] buffer)
         {
             Import(binaryReader);
             Read();

@@ -23,13 +23,13 @@ namespace AlriLin.Utilities
         {
             var touchX = eventData.position.x;
  
-            var i = 1;
+            var sign = 1;
             // Moving right turns by -Power. Moving left, or not moving at all, turns by +Power.
             if (_previousX - touchX < 0)
             {
-                i = -1;
+                sign = -1;
             }
-            targetGameObject.transform.Rotate(Vector3.forward, i * Power);
+            targetGameObject.transform.Rotate(Vector3.forward, sign * Power);
             _previousX = touchX;
         }
         

@@ -25,14 +25,14 @@ namespace AlriLin.Utilities
         {
             var touchX = eventData.position.x;
  
-            var i = 1.0f;
+            var sign = 1.0f;
             // Moving left shrinks. Moving right, or not moving, grows.
             if (_previousX - touchX > 0)
             {
-                i = -1.0f;
+                sign = -1.0f;
             }
 
-            var scale = targetGameObject.transform.localScale * (1f + i * Power);
+            var scale = targetGameObject.transform.localScale * (1f + sign * Power);
             
             // If any axis leaves the range, all three are set to the bound, so a non-uniform scale
             // becomes uniform.

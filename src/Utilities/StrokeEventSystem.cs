@@ -23,7 +23,7 @@ namespace AlriLin.Utilities
         public bool CompleteAndRestart = true;
 
         private Vector3 _screenPoint;
-        private Vector3 _beginPoition;
+        private Vector3 _beginPosition;
         private Vector3 _offset;
         private float _lastTimeClick;
         private int _strokeLeftCount;
@@ -63,7 +63,7 @@ namespace AlriLin.Utilities
             // the pointer.
             _offset = targetGameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(curScreenPointX, curScreenPointY,
                     _screenPoint.z));
-            _beginPoition = targetGameObject.transform.position;
+            _beginPosition = targetGameObject.transform.position;
         }
 
         public void Draging(PointerEventData eventData, GameObject targetGameObject)
@@ -79,7 +79,7 @@ namespace AlriLin.Utilities
             var currentPosition = Camera.main.ScreenToWorldPoint(currentScreenPoint) + _offset;
 
             // Measured from where the drag began, not from the previous event.
-            var direction = (currentPosition - _beginPoition);
+            var direction = (currentPosition - _beginPosition);
             var distance = direction.magnitude;
 
             var normalDirection = direction / distance;

@@ -18,16 +18,16 @@ namespace AlriLin.Procedure.Scene
         {
             return Observable.Create<Unit>(observer =>
             {
-                var memory = CurrentBuildName();
+                var beforeScene = CurrentBuildName();
                 String changedScene = afterScene.ToString();
 
-                var state = new NavigationArgument(memory, changedScene, argument);
+                var state = new NavigationArgument(beforeScene, changedScene, argument);
                 _properties.NavigateBeforeProperty.Observer().OnNext(state);
                 var collection = Object.FindObjectsOfType<SceneLifecycle>();
                 var tasks = collection.Select(sceneLifecycle => sceneLifecycle.BeforeSceneTransitionAsObservable()).ToArray();
                 var sceneNameDisposable =
                     _properties.NavigationArgumentBuildSceneProperty.AsObservable.Subscribe(navigationArgument => state = navigationArgument);
-                var sceneLoadDisposable = RegitSceneLoad(changedScene, mode);
+                var sceneLoadDisposable = RegisterSceneLoad(changedScene, mode);
 
                 var disposable =
                     Observable
@@ -49,7 +49,7 @@ namespace AlriLin.Procedure.Scene
         {
             return SceneManager.LoadSceneAsync(buildScene, mode).AsObservable().AsUnitObservable();
         }
-        IDisposable RegitSceneLoad(string buildScene, LoadSceneMode mode)
+        IDisposable RegisterSceneLoad(string buildScene, LoadSceneMode mode)
         {
             return _properties.SceneLoadingSequence.Do
                 .Recieve(_ =>

@@ -13,8 +13,8 @@ namespace AlriLin.URP.Window
         /// not the window itself; one below it while a newer modal window is shown.
         /// </summary>
         protected static readonly int AddSortOrder = 1;
-        private const int MinSoringOrder = 0;
-        private const int MaxSoringOrder = 999;
+        private const int MinSortingOrder = 0;
+        private const int MaxSortingOrder = 999;
 
         public ModalWindow()
         {
@@ -46,7 +46,7 @@ namespace AlriLin.URP.Window
                     var order = overlayGuardOrder + (presenterBase == this ? AddSortOrder : -AddSortOrder);
                     // Example: a guard at 5 gives 6, while a guard at 999 stays 999, level with
                     // the guard.
-                    order = Mathf.Clamp(order, MinSoringOrder, MaxSoringOrder);
+                    order = Mathf.Clamp(order, MinSortingOrder, MaxSortingOrder);
                     canvas.sortingOrder = order;
                 });
         }
@@ -64,14 +64,14 @@ namespace AlriLin.URP.Window
 
         private void Setup()
         {
-            WindowEvent.WindowTrigger.OnOpen.Before.Recieve(@_ =>
+            WindowEvent.WindowTrigger.OnOpen.Before.Recieve(window =>
                     Observable.ReturnUnit()
-                        .ForEachAsync(l =>
+                        .ForEachAsync(_ =>
                         {
-                            if (@_ != this)
+                            if (window != this)
                                 return;
 
-                            ShowGuard(@_);
+                            ShowGuard(window);
                         }))
                 .AddTo(this);
 
