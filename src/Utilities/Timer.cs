@@ -11,7 +11,7 @@ namespace AlriLin.Utilities
 
         public float CurrentTime { get; private set; }
 
-        public float RemainingTime { get { return LimitTime - CurrentTime; } private set { } }
+        public float RemainingTime { get { return LimitTime - CurrentTime; } }
 
         public float LimitTime { get; set; }
 

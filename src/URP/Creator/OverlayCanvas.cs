@@ -54,8 +54,8 @@ namespace AlriLin.URP.Creator
         public static OverlayCanvas Create(Transform parent, string name = "OverlayCanvas")
         {
             var go = new GameObject(name);
-            go.gameObject.transform.SetParent(parent);
-            return go.gameObject.AddComponent<OverlayCanvas>();
+            go.transform.SetParent(parent);
+            return go.AddComponent<OverlayCanvas>();
         }
     }
 }

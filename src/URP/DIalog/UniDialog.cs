@@ -51,7 +51,7 @@ namespace AlriLin.URP.DIalog
 
         private static bool ValidationMethod(System.Collections.Generic.Dictionary<string, object> arg)
         {
-            return ((string) arg["InputField"]) != string.Empty;
+            return (string) arg["InputField"] != string.Empty;
         }
         
         protected override void Awake()

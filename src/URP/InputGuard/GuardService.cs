@@ -8,7 +8,7 @@ namespace AlriLin.URP.InputGuard
     public class GuardService : IGuardService
     {
         private readonly BoolReactiveProperty _isEnableProperty = new BoolReactiveProperty();
-        private readonly Dictionary<string, System.Int32> _dic = new Dictionary<string, System.Int32>();
+        private readonly Dictionary<string, int> _dic = new Dictionary<string, int>();
 
         public GuardService()
         {
@@ -34,7 +34,7 @@ namespace AlriLin.URP.InputGuard
             return Disposable.Create(() => { Unguard(key); });
         }
 
-        public void Unguard(String key)
+        public void Unguard(string key)
         {
             if (!_dic.ContainsKey(key) || _dic[key] <= 0)
             {

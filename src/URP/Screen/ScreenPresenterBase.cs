@@ -34,7 +34,7 @@ namespace AlriLin.URP.Screen
             // Otherwise the commander completes after Initialize finishes, which runs the
             // subscriptions set up in Awake.
             return IsInitialized.Value
-                ? (IObservable<Unit>) Observable.ReturnUnit()
+                ? Observable.ReturnUnit()
                 : ScreenEvent.ScreenTrigger.Initialize.PublishAsyncAsObservable(this)
                     .DoOnCompleted(() => _initializeCommander.Done());
         }

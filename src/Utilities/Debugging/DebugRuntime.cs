@@ -48,12 +48,11 @@ namespace AlriLin.Utilities.Debugging
             sb.AppendLine(msg);
             var frame = new StackFrame(stackNumber + 1, true);
             sb.AppendLine("Caller : " + frame.GetMethod().ReflectedType + "/" + CallerMember(frame.GetMethod().Name));
-            var path = frame.GetFileName();
-            var t = path ?? string.Empty;
+            var path = frame.GetFileName() ?? string.Empty;
             sb.AppendLine(string.Empty);
-            if (t != string.Empty)
+            if (path != string.Empty)
             {
-                sb.AppendLine("Path : " + Directory.GetParent(t));
+                sb.AppendLine("Path : " + Directory.GetParent(path));
             }
 
             sb.AppendLine(string.Empty);
