@@ -13,10 +13,6 @@ namespace AlriLin.DI
         ModuleInject _inject;
         Scope _scope;
 
-        protected BaseManager()
-        {
-        }
-
         void Awake()
         {
             _inject = new ModuleInject(this);

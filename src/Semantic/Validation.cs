@@ -10,11 +10,6 @@ namespace AlriLin.Semantic
     {
         readonly IList<Validator<T>> _validatelist = new List<Validator<T>>();
 
-        public Validation()
-        {
-        }
-
-
         /// <summary>
         ///     Adds a validator.
         /// </summary>

@@ -9,10 +9,6 @@ namespace AlriLin.Utilities
     {
         [SerializeField] private GameObject _automaticDelectionGameObject;
 
-        private void Awake()
-        {
-        }
-
         /// <summary>
         ///     現在配下に入ってるものを破棄対象にする
         /// </summary>

@@ -14,10 +14,6 @@ namespace AlriLin.Utilities
 
         public ReadOnlyReactiveProperty<bool> IsCompleted => _readOnlyIsCompleted ??= _isCompleted.ToReadOnlyReactiveProperty();
 
-        public Commander()
-        {
-        }
-
         public void Done()
         {
             lock (_lockObject)

@@ -14,10 +14,6 @@ namespace AlriLin.Actor.Operator
 
         [UnityEngine.SerializeField] private int _orderInLayer;
 
-        public RenderOrder()
-        {
-        }
-
         public int OrderInLayer
         {
             get => _orderInLayer;
@@ -47,10 +43,6 @@ namespace AlriLin.Actor.Operator
     [Serializable]
     public sealed class Editable
     {
-        public Editable()
-        {
-        }
-
         public float MaxScale { get; set; }
 
         public float MinScale { get; set; }

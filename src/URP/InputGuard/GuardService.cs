@@ -10,10 +10,6 @@ namespace AlriLin.URP.InputGuard
         private readonly BoolReactiveProperty _isEnableProperty = new BoolReactiveProperty();
         private readonly Dictionary<string, int> _dic = new Dictionary<string, int>();
 
-        public GuardService()
-        {
-        }
-
         public BoolReactiveProperty IsEnableProperty => _isEnableProperty;
         public bool IsGuarded => _dic.Any();
 

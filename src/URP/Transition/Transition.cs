@@ -8,10 +8,6 @@ namespace AlriLin.URP.Transition
 {
     public class Transition : BaseManager
     {
-        public Transition()
-        {
-        }
-
         /// <summary>
         /// The loaded Transitioner is parented under this manager, so it is destroyed with it.
         /// </summary>

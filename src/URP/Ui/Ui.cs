@@ -17,10 +17,6 @@ namespace AlriLin.URP.Ui
 
         public ScenePresenter ScenePresenter;
 
-        public Ui()
-        {
-        }
-
         protected override void InstallBindings(ModuleInject inject)
         {
             base.InstallBindings(inject);

@@ -5,10 +5,6 @@ namespace AlriLin.URP.Window
 	/// </summary>
 	public class FreeWindow : WindowPresenterBase
 	{
-		public FreeWindow()
-		{
-		}
-
 		public override WindowType Type => WindowType.Free;
 	}
 }

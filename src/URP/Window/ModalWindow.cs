@@ -16,10 +16,6 @@ namespace AlriLin.URP.Window
         private const int MinSortingOrder = 0;
         private const int MaxSortingOrder = 999;
 
-        public ModalWindow()
-        {
-        }
-
         public override WindowType Type => WindowType.Modal;
 
         protected override void Awake()

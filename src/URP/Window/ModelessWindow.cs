@@ -5,10 +5,6 @@ namespace AlriLin.URP.Window
     /// </summary>
     public class ModelessWindow : WindowPresenterBase
     {
-        public ModelessWindow()
-        {
-        }
-
         public override WindowType Type => WindowType.Modeless;
     }
 }
