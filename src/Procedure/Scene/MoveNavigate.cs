@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using AlriLin.Hook;
 using UniRx;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
