@@ -29,8 +29,6 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
-        static readonly HashSet<int> MouseButtons = new HashSet<int>();
-        static readonly HashSet<int> MouseButtonsUp = new HashSet<int>();
 
         /// <summary>Set by the caller (the stand-in's own setter).</summary>
         public static int touchCount { get; set; }
@@ -40,36 +38,22 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => KeysDown.Contains(key);
 
-        public static bool GetMouseButton(int button) => MouseButtons.Contains(button);
+        /// <summary>The stand-in has no mouse, so no button is ever held or released.</summary>
+        public static bool GetMouseButton(int button) => false;
 
-        public static bool GetMouseButtonUp(int button) => MouseButtonsUp.Contains(button);
+        public static bool GetMouseButtonUp(int button) => false;
 
         /// <summary>The stand-in's own: the key reads as pressed down until the end of the next frame.</summary>
         public static void PressKey(KeyCode key) => KeysDown.Add(key);
 
-        /// <summary>The stand-in's own: holds or releases a mouse button.</summary>
-        public static void SetMouseButton(int button, bool pressed)
-        {
-            if (pressed)
-            {
-                MouseButtons.Add(button);
-            }
-            else if (MouseButtons.Remove(button))
-            {
-                MouseButtonsUp.Add(button);
-            }
-        }
-
         internal static void EndFrame()
         {
             KeysDown.Clear();
-            MouseButtonsUp.Clear();
         }
 
         internal static void Reset()
         {
             EndFrame();
-            MouseButtons.Clear();
             touchCount = 0;
             mousePosition = Vector3.zero;
         }

@@ -13,8 +13,6 @@ namespace AlriLin.Utilities.Extends
 
         public static T Peek<T>(this IList<T> list) => list[0];
 
-        public static void DeleteHead<T>(this IList<T> list) => list.RemoveAt(0);
-
         public static void MoveHead<T>(this IList<T> list, T item)
         {
             list.Remove(item);
